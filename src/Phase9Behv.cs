@@ -1,0 +1,66 @@
+using UnityEngine;
+
+/// <summary>
+/// Phase banner for the 151-second mark; it plays its sound once, rises, fades, and is removed at
+/// 152 seconds.
+/// </summary>
+public class Phase9Behv : MonoBehaviour
+{
+
+    float amountToMove;
+
+    private Transform myTransform;
+    private Color myColor;
+
+    //vars for sound
+    public GameObject SFXObject;
+    private AudioSource SFX;
+    private bool soundPlayed = true;
+    float floatSpeed = 15.0f;
+
+    // Use this for initialization
+    void Start()
+    {
+        myTransform = transform;
+        myColor = renderer.material.color;
+        myColor.a = 1.0f;
+
+        SFX = SFXObject.GetComponent<AudioSource>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (GameBehv.timer >= 151.0f)
+        {
+            renderer.enabled = true;
+
+            // Only the first frame past 151 seconds passes this check, so the sound and phase step
+            // never repeat.
+            if (soundPlayed)
+            {
+                soundPlayed = false;
+                if (ScoresXML.bAudioEnabled)
+                {
+                    SFX.Play();
+                }
+                // Increments even with audio disabled.
+                GameBehv.currentPhase++;
+            }
+
+            amountToMove = floatSpeed * Time.deltaTime;
+            myTransform.Translate(Vector3.up * amountToMove);
+            // Alpha loses 1 per second, reaching about 0 when the 152-second check destroys it.
+            myColor.a -= Time.deltaTime;
+
+            renderer.material.color = myColor;
+
+            if (GameBehv.timer >= 152.0f)
+            {
+                Destroy(gameObject);
+            }
+        }
+    }
+
+
+}
