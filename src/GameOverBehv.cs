@@ -213,33 +213,33 @@ public class GameOverBehv : MonoBehaviour {
 			{
                 if (pressed)
                 {
-                    MOGA_FB_Menu_Normal.enabled = true;
+                    MOGA_FB_Menu_Pressed.enabled = true;
                 }
 				else
 				{
-					MOGA_FB_Menu_Pressed.enabled = true;
+					MOGA_FB_Menu_Normal.enabled = true;
 				}
 			}
 			else if (buttonRow == 1)
 			{
 				if (pressed)
                 {
-                    MOGA_Score_Menu_Normal.enabled = true;
+                    MOGA_Score_Menu_Pressed.enabled = true;
                 }
 				else
 				{
-					MOGA_Score_Menu_Pressed.enabled = true;
+					MOGA_Score_Menu_Normal.enabled = true;
 				}
 			}
 			else if (buttonRow == 2)
 			{
 				if (pressed)
                 {
-                    MOGA_Trophy_Menu_Normal.enabled = true;
+                    MOGA_Trophy_Menu_Pressed.enabled = true;
                 }
 				else
 				{
-					MOGA_Trophy_Menu_Pressed.enabled = true;
+					MOGA_Trophy_Menu_Normal.enabled = true;
 				}
 			}
 		}
