@@ -341,7 +341,7 @@ public class JobTests
         Assert.Equal(0, Get<UIButton>("Leaderboard").state);
         Assert.Equal(0, Get<UIButton>("Trophy").state);
         Assert.True(Find("Leaderboard").collider.enabled && Find("Trophy").collider.enabled);
-        Assert.Equal(AdmobAdAgent.bannerPosition, "top left");
+        Assert.Equal("top left", AdmobAdAgent.bannerPosition);
         var unlocked = PlayGameServices.getAllAchievementMetadata().Where(a => a.state == GPGAchievementMetadata.Unlocked).Select(a => a.name);
         Assert.Equal(new[] { "50 bananas", "500,000 points" }, unlocked);
     }

@@ -23,10 +23,9 @@ public class Controller
     public const int KEYCODE_DPAD_LEFT = KeyEvent.KEYCODE_DPAD_LEFT;
     public const int KEYCODE_DPAD_RIGHT = KeyEvent.KEYCODE_DPAD_RIGHT;
 
-    AndroidJavaObject controller;
     bool listening;
 
-    public Controller(AndroidJavaObject controller) { this.controller = controller; }
+    public Controller(AndroidJavaObject controller) { }
 
     public static AndroidJavaObject getInstance(AndroidJavaObject activity)
     {

@@ -112,9 +112,11 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
 
+        // As Unity does, a new instance with the public fields copied; the rest starts from its initializers.
         internal virtual Component CopyTo(GameObject owner)
         {
-            Component copy = (Component)MemberwiseClone();
+            Component copy = (Component)System.Activator.CreateInstance(GetType());
+            foreach (System.Reflection.FieldInfo f in GetType().GetFields()) f.SetValue(copy, f.GetValue(this));
             copy.gameObject = owner;
             return copy;
         }
@@ -135,13 +137,6 @@ namespace UnityEngine
             Engine.coroutines.Add(coroutine);
             coroutine.Step();
             return coroutine;
-        }
-
-        internal override Component CopyTo(GameObject owner)
-        {
-            MonoBehaviour copy = (MonoBehaviour)base.CopyTo(owner);
-            copy.awoken = copy.started = false;
-            return copy;
         }
     }
 
