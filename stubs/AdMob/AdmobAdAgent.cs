@@ -15,18 +15,16 @@ public class AdmobAdAgent
     public static string bannerPosition;
     public static bool interstitialReady, interstitialShowing;
 
-    static bool Online { get { return iPhoneSettings.internetReachability != iPhoneNetworkReachability.NotReachable; } }
-
     public static void ShowBanner(string position)
     {
-        if (!Online) return;
+        if (!Engine.Online) return;
         bannerPosition = position;
         Debug.Log("AdMob banner at " + position);
     }
 
     public static void LoadInterstitial()
     {
-        if (!Online) return;
+        if (!Engine.Online) return;
         Engine.Post(() =>
         {
             interstitialReady = true;

@@ -22,8 +22,6 @@ namespace Facebook
         public static bool IsLoggedIn;
         static bool initialised;
 
-        static bool Online { get { return iPhoneSettings.internetReachability != iPhoneNetworkReachability.NotReachable; } }
-
         // Shows no dialog, so onHideUnity is never called.
         public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null)
         {
@@ -35,7 +33,7 @@ namespace Facebook
         {
             Engine.Post(() =>
             {
-                if (!initialised || !Online)
+                if (!initialised || !Engine.Online)
                 {
                     callback(new FBResult("", "login failed: no network"));
                     return;
@@ -53,7 +51,7 @@ namespace Facebook
         {
             Engine.Post(() =>
             {
-                if (!IsLoggedIn || !Online)
+                if (!IsLoggedIn || !Engine.Online)
                 {
                     callback(new FBResult("", "feed failed: not logged in or no network"));
                     return;

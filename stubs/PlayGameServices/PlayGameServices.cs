@@ -62,8 +62,6 @@ public static class PlayGameServices
     public static Dictionary<string, Dictionary<string, long>> leaderboards = new Dictionary<string, Dictionary<string, long>>();
     static List<GPGAchievementMetadata> achievements;
 
-    static bool Online { get { return iPhoneSettings.internetReachability != iPhoneNetworkReachability.NotReachable; } }
-
     static void log(string message)
     {
         if (debugLog) Debug.Log("PlayGameServices: " + message);
@@ -82,7 +80,7 @@ public static class PlayGameServices
         log("authenticate");
         Engine.Post(() =>
         {
-            signedIn = initialised && Online;
+            signedIn = initialised && Engine.Online;
             log(signedIn ? "signed in as " + PlayerId : "sign-in failed");
             GPGManager.authenticated(signedIn, signedIn ? PlayerId : "sign-in failed: no network");
         });
@@ -96,7 +94,7 @@ public static class PlayGameServices
     {
         Engine.Post(() =>
         {
-            if (!signedIn || !Online)
+            if (!signedIn || !Engine.Online)
             {
                 GPGManager.submitted(leaderboardId, null, "not signed in");
                 return;
@@ -127,7 +125,7 @@ public static class PlayGameServices
     {
         Engine.Post(() =>
         {
-            if (!signedIn || !Online) GPGManager.loaded(leaderboardId, null, "not signed in");
+            if (!signedIn || !Engine.Online) GPGManager.loaded(leaderboardId, null, "not signed in");
             else GPGManager.loaded(leaderboardId, ranked(leaderboardId), null);
         });
     }
