@@ -53,6 +53,9 @@ static class Harness
         return output.ToString().Substring(from);
     }
 
+    // Where ScoresXML keeps the high scores.
+    public static string ScoreFile() { return (string)typeof(ScoresXML).GetField("_FileName", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null); }
+
     public static void ToMenu() { Do("wait 4.1"); }
 
     public static void ToGame() { Do("wait 4.1", "tap Start", "wait 0.1"); }

@@ -420,16 +420,16 @@ public class JobTests
         ScoresXML.CreateNewScoresFile();
         ScoresXML.ReadAllScoreElements();
         Assert.Equal(new[] { "0", "Player", "0" }, new[] { ScoresXML.p[0].id, ScoresXML.p[0].name, ScoresXML.p[9].score.ToString() });
-        ScoresXML.p[2].name = "Ape";
+        ScoresXML.p[2].name = "Kim";
         ScoresXML.p[2].score = 4200;
         ScoresXML.bAudioEnabled = false;
         ScoresXML.CreateEdittedScoresFile();
         ScoresXML.bAudioEnabled = true;
         ScoresXML.ReadAllScoreElements();
-        Assert.Equal("Ape", ScoresXML.p[2].name);
+        Assert.Equal("Kim", ScoresXML.p[2].name);
         Assert.Equal(4200, ScoresXML.p[2].score);
         Assert.False(ScoresXML.bAudioEnabled);
-        string file = System.IO.File.ReadAllText(System.IO.Path.Combine(Application.persistentDataPath, "SpaceApeScoreFile.xml"));
+        string file = System.IO.File.ReadAllText(ScoreFile());
         Assert.Contains("<Score>4200</Score>", file);
         Assert.Contains("<Enabled>False</Enabled>", file);
     }

@@ -107,7 +107,7 @@ public class RuleTests
     public void ScoreFileIsCreatedWhenMissingAndReadsAudioAsOnUnlessFalse()
     {
         Begin();
-        string file = Path.Combine(Application.persistentDataPath, "SpaceApeScoreFile.xml");
+        string file = ScoreFile();
         File.Delete(file);
         ScoresXML.bAudioEnabled = false;
         ScoresXML.ReadAllScoreElements();
