@@ -92,6 +92,7 @@ public class GameBehv : MonoBehaviour {
     public GameObject pauseLabel;
     private MeshRenderer pauseMesh;
     private bool hasPaused = false;
+    private bool shipDestroyed = false;
 
     private AndroidJavaObject AndroidActivity = null;
     Controller mController;
@@ -340,7 +341,10 @@ public class GameBehv : MonoBehaviour {
                         {
                             Time.timeScale = 1;
                             pauseMesh.enabled = false;
-                            Music.Play();
+                            if (ScoresXML.bAudioEnabled)
+                            {
+                                Music.Play();
+                            }
                             hasPaused = false;
                         }
                     }
@@ -728,8 +732,10 @@ public class GameBehv : MonoBehaviour {
 			}
         }
         
-        if (!isAlive)
+        // Runs once per death, so one DestroyShip loads the game-over scene.
+        if (!isAlive && !shipDestroyed)
         {
+            shipDestroyed = true;
             warningLight.renderer.enabled = true;
             AlienSFX.Stop();
             Music.Stop();

@@ -118,7 +118,10 @@ public class GameOverBehv : MonoBehaviour {
 		{
 			int state = mController.getState(Controller.STATE_CONNECTION);
 			if (state == Controller.ACTION_CONNECTED)
+			{
 				bMOGAConnected = true;
+				bMOGAPro = mController.getState(Controller.STATE_CURRENT_PRODUCT_VERSION) == Controller.ACTION_VERSION_MOGAPRO;
+			}
 		}
 		// Focus starts on the top row of the right-hand column (row 0, the share button). Column 0
 		// holds only the main-menu button.
@@ -258,8 +261,8 @@ public class GameOverBehv : MonoBehaviour {
 			float axisx = mController.getAxisValue(MotionEvent.AXIS_X);
 			float axisy = mController.getAxisValue(MotionEvent.AXIS_Y);
 
-			// Either A or SELECT activates the focused button. buttonDown is raised and lowered
-			// again in the same frame, so it is back to 0 when the next frame starts.
+			// Either A or SELECT activates the focused button. buttonDown counts the frames it is
+			// held and goes back to 0 on release, so a held button acts once.
 			if ((buttonState == KeyEvent.ACTION_DOWN) || (buttonStateX == KeyEvent.ACTION_DOWN))
 			{
 				buttonDown++;
@@ -287,8 +290,9 @@ public class GameOverBehv : MonoBehaviour {
                         }
                     }
 				}
-				buttonDown--;
 			}
+			else
+				buttonDown = 0;
 
 			if (bMOGAConnected)
 			{
@@ -529,12 +533,12 @@ public class GameOverBehv : MonoBehaviour {
     }
 
     /// <summary>
-    /// Time is stopped while the game is reported as shown, and runs while it is hidden.
+    /// Time is stopped while the game is hidden behind a Facebook dialog, and runs while it is shown.
     /// </summary>
     private void OnHideUnity(bool isGameShown)
     {
         Debug.Log("Is game showing? " + isGameShown);
-        if (isGameShown)
+        if (!isGameShown)
         {
             Time.timeScale = 0;
         }
@@ -747,10 +751,10 @@ public class GameOverBehv : MonoBehaviour {
 		
 		Utils.logObject( scores );
 		
-		// The label ends up with the rank of the last entry in the list. An empty list leaves it
-		// blank.
+		// The label shows the signed-in player's own entry. A list without it leaves it blank.
 		foreach( GPGScore score in scores )
-			rankText.Text = score.rank.ToString();
+			if( score.playerId == PlayGameServices.getLocalPlayerInfo().playerId )
+				rankText.Text = score.rank.ToString();
 	}
 	
 	

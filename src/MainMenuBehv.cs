@@ -45,6 +45,7 @@ public class MainMenuBehv : MonoBehaviour
 	bool bMOGAInit;
 	bool bMOGAConnected;
 	bool bMOGAPro = false;
+	bool bButtonHeld = false;
 	
 	float MOGA_MenuCounter;
 	
@@ -327,8 +328,8 @@ public class MainMenuBehv : MonoBehaviour
 			float dpadLeftRightValue = mController.getAxisValue(0);
 			
 			// A key code of 0 is treated as pressed, and either of the two keys triggers the
-			// selected action.
-			if (mButtonPressed == 0 || mButtonAPressed == 0)
+			// selected action once per press, not again while it is held.
+			if ((mButtonPressed == 0 || mButtonAPressed == 0) && !bButtonHeld)
 			{
 				ButtonHighlight(false, true, mogaButtonColumn, mogaButtonRow);
 				
@@ -355,6 +356,7 @@ public class MainMenuBehv : MonoBehaviour
 					}
 				}
 			}
+			bButtonHeld = (mButtonPressed == 0 || mButtonAPressed == 0);
 	
 			// When Moga Controller is connect the A Button blinks on the start menu
 			if (bMOGAConnected)

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static Harness;
@@ -89,6 +90,7 @@ public class JobTests
         string pressed = Do("pad key 96 down");
         Assert.Contains("OpenURL http://www.store.example/store.htm", pressed);
         Assert.True(Shown("MOGA Apps Pressed"));
+        Assert.DoesNotContain("OpenURL", Do("wait 0.2"));
         Do("pad key 96 up", "pad disconnect");
         Assert.Equal("Lost MOGA Connection", Get<SpriteText>("Debug Label").Text);
         Assert.False(Shown("MOGA Apps Normal") || Shown("MOGA Apps Pressed") || Shown("Press A"));
@@ -285,6 +287,8 @@ public class JobTests
         Assert.True(Shown("Warning Light"));
         Assert.False(Get<AudioSource>("Game Music").isPlaying);
         Assert.DoesNotContain("loaded Gameover Scene", Do("wait 2.1"));
+        var running = (System.Collections.IEnumerable)typeof(Engine).GetField("coroutines", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+        Assert.Single(running.Cast<object>(), c => c.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(c) is GameBehv);
         Assert.Contains("loaded Gameover Scene", Do("wait 0.2"));
 
         Begin("network wifi");
@@ -336,6 +340,7 @@ public class JobTests
         Assert.False(Find("Trophy").collider.enabled);
 
         Begin("network wifi");
+        PlayGameServices.leaderboards["CgkIrYDw_oALEAIQCg"] = new System.Collections.Generic.Dictionary<string, long> { { "rival", 100 } };
         ToGameover(600000, 60, 3);
         Assert.Equal("1", Get<SpriteText>("Rank Label").Text);
         Assert.Equal(0, Get<UIButton>("Leaderboard").state);
@@ -410,6 +415,7 @@ public class JobTests
         Assert.Contains("Leaderboard CgkIrYDw_oALEAIQCg", Do("pad key 109 down"));
         Assert.True(Shown("MOGA Score Menu Pressed"));
         Assert.False(Shown("MOGA Score Menu Normal"));
+        Assert.DoesNotContain("Leaderboard", Do("wait 0.2"));
     }
 
     [Fact]

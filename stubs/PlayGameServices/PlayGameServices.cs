@@ -17,6 +17,11 @@ public class GPGScore
     public long rank;
 }
 
+public class GPGPlayerInfo
+{
+    public string playerId;
+}
+
 public class GPGAchievementMetadata
 {
     public const int Unlocked = 2;
@@ -87,6 +92,8 @@ public static class PlayGameServices
     }
 
     public static bool isSignedIn() { return signedIn; }
+
+    public static GPGPlayerInfo getLocalPlayerInfo() { return new GPGPlayerInfo { playerId = PlayerId }; }
 
     public static void setAchievementToastSettings(GPGToastPlacement placement, int offset) { toastPlacement = placement; }
 
