@@ -752,8 +752,9 @@ public class GameOverBehv : MonoBehaviour {
 		Utils.logObject( scores );
 		
 		// The label shows the signed-in player's own entry. A list without it leaves it blank.
+		string localPlayerId = PlayGameServices.getLocalPlayerInfo().playerId;
 		foreach( GPGScore score in scores )
-			if( score.playerId == PlayGameServices.getLocalPlayerInfo().playerId )
+			if( score.playerId == localPlayerId )
 				rankText.Text = score.rank.ToString();
 	}
 	
