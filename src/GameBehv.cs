@@ -308,23 +308,23 @@ public class GameBehv : MonoBehaviour {
             // the touch drag in InEditorControls.
             if (AndroidActivity != null)
             {
-                int state = mController.getState(1);
+                int state = mController.getState(Controller.STATE_CONNECTION);
                 // Any other state falls back to the same touch drag that InEditorControls uses.
-                if (state == 1)
+                if (state == Controller.ACTION_CONNECTED)
                 {
-                    int info = mController.getState(4);
+                    int info = mController.getState(Controller.STATE_CURRENT_PRODUCT_VERSION);
                     int key = mController.getKeyCode(108);
-                    int key2 = mController.getKeyCode(96);
+                    int key2 = mController.getKeyCode(KeyEvent.KEYCODE_BUTTON_A);
                     int key3 = mController.getKeyCode(97);
-                    float horizontal = mController.getAxisValue(0);
-                    float vertical = mController.getAxisValue(1);
+                    float horizontal = mController.getAxisValue(MotionEvent.AXIS_X);
+                    float vertical = mController.getAxisValue(MotionEvent.AXIS_Y);
                     float horizontal2 = mController.getAxisValue(11);
                     float vertical2 = mController.getAxisValue(14);
 
                     // The 0.5 s debounce reads Time.realtimeSinceStartup because the pause sets
                     // timeScale to 0, which would freeze scaled time and leave no way to unpause.
                     // It also keeps a held button from toggling every frame.
-                    if (key == 0 && pauseTime < Time.realtimeSinceStartup - 0.5f)
+                    if (key == KeyEvent.ACTION_DOWN && pauseTime < Time.realtimeSinceStartup - 0.5f)
                     {
                         pauseTime = Time.realtimeSinceStartup;
 

@@ -188,12 +188,12 @@ public class MainMenuBehv : MonoBehaviour
 		{
 			// A controller already connected at scene load is marked connected without a message.
 			// The message comes from MOGAinit on the first Update.
-			int MOGAState = mController.getState(1);
-	        if (MOGAState == 1)
+			int MOGAState = mController.getState(Controller.STATE_CONNECTION);
+	        if (MOGAState == Controller.ACTION_CONNECTED)
 	        {
 	            bMOGAConnected = true;
-				int MOGAType = mController.getState(4);
-				if (MOGAType == 1)
+				int MOGAType = mController.getState(Controller.STATE_CURRENT_PRODUCT_VERSION);
+				if (MOGAType == Controller.ACTION_VERSION_MOGAPRO)
 				{
 				    bMOGAPro = true;
 				}	
@@ -319,17 +319,17 @@ public class MainMenuBehv : MonoBehaviour
 		if (AndroidActivity != null && mController != null) 
 		{
 			// Moga["A"] Button - which is really called KEYCODE_MOGA_A, but works the same as "A"	
-			int mButtonPressed = mController.getKeyCode(96);
+			int mButtonPressed = mController.getKeyCode(KeyEvent.KEYCODE_BUTTON_A);
 		
-			int mButtonAPressed = mController.getKeyCode(109);
+			int mButtonSelectPressed = mController.getKeyCode(KeyEvent.KEYCODE_BUTTON_SELECT);
 		
 			// Up, Down, Left, Right, Resepctively	
-			float dpadUpDownValue = mController.getAxisValue(1); 
-			float dpadLeftRightValue = mController.getAxisValue(0);
+			float dpadUpDownValue = mController.getAxisValue(MotionEvent.AXIS_Y); 
+			float dpadLeftRightValue = mController.getAxisValue(MotionEvent.AXIS_X);
 			
-			// A key code of 0 is treated as pressed, and either of the two keys triggers the
-			// selected action once per press, not again while it is held.
-			if ((mButtonPressed == 0 || mButtonAPressed == 0) && !bButtonHeld)
+			// Either A or SELECT triggers the selected action once per press, not again while it is
+			// held.
+			if ((mButtonPressed == KeyEvent.ACTION_DOWN || mButtonSelectPressed == KeyEvent.ACTION_DOWN) && !bButtonHeld)
 			{
 				ButtonHighlight(false, true, mogaButtonColumn, mogaButtonRow);
 				
@@ -356,7 +356,7 @@ public class MainMenuBehv : MonoBehaviour
 					}
 				}
 			}
-			bButtonHeld = (mButtonPressed == 0 || mButtonAPressed == 0);
+			bButtonHeld = (mButtonPressed == KeyEvent.ACTION_DOWN || mButtonSelectPressed == KeyEvent.ACTION_DOWN);
 	
 			// When Moga Controller is connect the A Button blinks on the start menu
 			if (bMOGAConnected)
@@ -430,7 +430,7 @@ public class MainMenuBehv : MonoBehaviour
 						int DPadLeft = mController.getKeyCode(Controller.KEYCODE_DPAD_LEFT);
 						
 						// Dpad Right
-						if (DPadRight == 0 && !dPadControlled)
+						if (DPadRight == KeyEvent.ACTION_DOWN && !dPadControlled)
 						{			
 							if (mogaButtonColumn == 0)
 							{
@@ -442,7 +442,7 @@ public class MainMenuBehv : MonoBehaviour
 						}
 						
 						// Dpad Left
-						else if (DPadLeft == 0 && !dPadControlled)
+						else if (DPadLeft == KeyEvent.ACTION_DOWN && !dPadControlled)
 						{
 							if (mogaButtonColumn == 1)
 							{
@@ -491,7 +491,7 @@ public class MainMenuBehv : MonoBehaviour
 					{
 						// Dpad Down
 						int DPadDown = mController.getKeyCode(Controller.KEYCODE_DPAD_DOWN);
-						if (DPadDown == 0 &&  mogaButtonColumn == 1 && !dPadControlled)
+						if (DPadDown == KeyEvent.ACTION_DOWN &&  mogaButtonColumn == 1 && !dPadControlled)
 						{					
 							if (mogaButtonRow < 2)
 							{
@@ -503,7 +503,7 @@ public class MainMenuBehv : MonoBehaviour
 						}
 						
 						// Dpad Up
-						else if (mController.getKeyCode(Controller.KEYCODE_DPAD_UP) == 0 &&  mogaButtonColumn == 1 && !dPadControlled)
+						else if (mController.getKeyCode(Controller.KEYCODE_DPAD_UP) == KeyEvent.ACTION_DOWN &&  mogaButtonColumn == 1 && !dPadControlled)
 						{
 							if (mogaButtonRow > 0)
 							{
@@ -529,10 +529,10 @@ public class MainMenuBehv : MonoBehaviour
 			}
 			
 			// Check the connection state
-			int motionControllerState = mController.getState(1);
+			int motionControllerState = mController.getState(Controller.STATE_CONNECTION);
 			
 			// If controller "is not connected" and "it was connected"
-			if (motionControllerState == 0 && bMOGAConnected)
+			if (motionControllerState == Controller.ACTION_DISCONNECTED && bMOGAConnected)
 			{
 			    // Set flag controller connect to false
 				bMOGAConnected = false;
@@ -545,7 +545,7 @@ public class MainMenuBehv : MonoBehaviour
 			}
 
 			// If controller "is connected" and "was not connected"
-			else if (motionControllerState == 1 && !bMOGAConnected)
+			else if (motionControllerState == Controller.ACTION_CONNECTED && !bMOGAConnected)
 			{
 				// Set the flag to connect to true
 				bMOGAConnected = true;
@@ -655,7 +655,7 @@ public class MainMenuBehv : MonoBehaviour
 		{		
 			// Runs once until a disconnect clears bConnectMsgDisplayed. A state value other than 0
 			// or 1 shows nothing and leaves the flag unset.
-			int MOGAProCheck = mController.getState(4);
+			int MOGAProCheck = mController.getState(Controller.STATE_CURRENT_PRODUCT_VERSION);
 			
 			// Reset cursor and Button 
 			mogaButtonColumn = 1;
@@ -663,7 +663,7 @@ public class MainMenuBehv : MonoBehaviour
 					
 			// Check the type of controller that is being used.
 			// MogaPro == 1 and Moga Pocket == 0
-			if (MOGAProCheck == 1)
+			if (MOGAProCheck == Controller.ACTION_VERSION_MOGAPRO)
 			{
 				bMOGAPro = true;
 				
@@ -683,7 +683,7 @@ public class MainMenuBehv : MonoBehaviour
 					i++;
 				}
 			}
-			else if (MOGAProCheck == 0)
+			else if (MOGAProCheck == Controller.ACTION_VERSION_MOGA)
 			{
 				bMOGAPro = false;
 				
