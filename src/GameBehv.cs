@@ -313,7 +313,7 @@ public class GameBehv : MonoBehaviour {
                 if (state == Controller.ACTION_CONNECTED)
                 {
                     int info = mController.getState(Controller.STATE_CURRENT_PRODUCT_VERSION);
-                    int key = mController.getKeyCode(108);
+                    int startKey = mController.getKeyCode(108);
                     int key2 = mController.getKeyCode(KeyEvent.KEYCODE_BUTTON_A);
                     int key3 = mController.getKeyCode(97);
                     float horizontal = mController.getAxisValue(MotionEvent.AXIS_X);
@@ -324,7 +324,7 @@ public class GameBehv : MonoBehaviour {
                     // The 0.5 s debounce reads Time.realtimeSinceStartup because the pause sets
                     // timeScale to 0, which would freeze scaled time and leave no way to unpause.
                     // It also keeps a held button from toggling every frame.
-                    if (key == KeyEvent.ACTION_DOWN && pauseTime < Time.realtimeSinceStartup - 0.5f)
+                    if (startKey == KeyEvent.ACTION_DOWN && pauseTime < Time.realtimeSinceStartup - 0.5f)
                     {
                         pauseTime = Time.realtimeSinceStartup;
 
@@ -352,7 +352,7 @@ public class GameBehv : MonoBehaviour {
                     {
                         // Axis input moves the ship a fixed distance per frame, not scaled by
                         // Time.deltaTime. Vertical input is negated before it is applied.
-                        mPlayer.transform.position += new Vector3(horizontal + horizontal2, 0 - (vertical + vertical2), 0) * 3.5f;
+                        mPlayer.transform.position += new Vector3(horizontal + horizontal2, -(vertical + vertical2), 0) * 3.5f;
                     }
 
                     // Play area: x within plus or minus 0.9 of screenWidth, y from -0.925 to 0.5

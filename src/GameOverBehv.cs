@@ -310,82 +310,82 @@ public class GameOverBehv : MonoBehaviour {
 				}
 				if (!MOGA_MenuChanged )
 				{
-					// opt allows at most one move per cycle. A horizontal move wins over a
+					// dPadControlled allows at most one move per cycle. A horizontal move wins over a
 					// vertical one in the same frame, and the stick wins over the D-pad.
-					bool	opt = false;
+					bool	dPadControlled = false;
 
 					// Stick deflections under 0.1 in either direction count as neutral.
-					if (axisx >= 0.1f && !opt)
+					if (axisx >= 0.1f && !dPadControlled)
 					{
 						if (mogaButtonColumn == 0)	mogaButtonColumn = 1;
 	
 						MOGA_MenuChanged = true;
-						opt = true;
+						dPadControlled = true;
 					}
-					else if (axisx <= -0.1f && !opt)
+					else if (axisx <= -0.1f && !dPadControlled)
 					{
 						if (mogaButtonColumn == 1)	mogaButtonColumn = 0;
 	
 						MOGA_MenuChanged = true;
-						opt = true;
+						dPadControlled = true;
 					}
 					else if (bMOGAPro)
 					{
-						if (mController.getKeyCode(KeyEvent.KEYCODE_DPAD_RIGHT) == KeyEvent.ACTION_DOWN && !opt)
+						if (mController.getKeyCode(KeyEvent.KEYCODE_DPAD_RIGHT) == KeyEvent.ACTION_DOWN && !dPadControlled)
 						{
 							if (mogaButtonColumn == 0)	mogaButtonColumn = 1;
 	
 							MOGA_MenuChanged = true;
-							opt = true;
+							dPadControlled = true;
 						}
-						else if (mController.getKeyCode(KeyEvent.KEYCODE_DPAD_LEFT) == KeyEvent.ACTION_DOWN && !opt)
+						else if (mController.getKeyCode(KeyEvent.KEYCODE_DPAD_LEFT) == KeyEvent.ACTION_DOWN && !dPadControlled)
 						{
 							if (mogaButtonColumn == 1)	mogaButtonColumn = 0;
 
 							MOGA_MenuChanged = true;
-							opt = true;
+							dPadControlled = true;
 						}
 					}
 
 					// Up and down move only within column 1. Rows are clamped to 0..2, with no
 					// wrap-around.
-					if (axisy >= 0.1f && !opt)
+					if (axisy >= 0.1f && !dPadControlled)
 					{
 						if (mogaButtonColumn == 1)
 						{
 							if (mogaButtonRow < 2)		mogaButtonRow++;
 	
 							MOGA_MenuChanged = true;
-							opt = true;
+							dPadControlled = true;
 						}
 					}
-					else if (axisy <= -0.1f && !opt)
+					else if (axisy <= -0.1f && !dPadControlled)
 					{
 						if (mogaButtonColumn == 1)
 						{
 							if (mogaButtonRow > 0)		mogaButtonRow--;
 	
 							MOGA_MenuChanged = true;
-							opt = true;
+							dPadControlled = true;
 						}
 					}
 					else if (bMOGAPro)
 					{
 						if (mController.getKeyCode(KeyEvent.KEYCODE_DPAD_DOWN) == KeyEvent.ACTION_DOWN && 
-						                            mogaButtonColumn == 1 && !opt)
+						                            mogaButtonColumn == 1 && !dPadControlled)
 						{
 							if (mogaButtonRow < 2)		mogaButtonRow++;
 	
 							MOGA_MenuChanged = true;
-							opt = true;
+							dPadControlled = true;
 						}
 						else if (mController.getKeyCode(KeyEvent.KEYCODE_DPAD_UP) == KeyEvent.ACTION_DOWN && 
-						                                 mogaButtonColumn == 1 && !opt)
+						                                 mogaButtonColumn == 1 && !dPadControlled)
 						{
 							if (mogaButtonRow > 0)		mogaButtonRow--;
 	
 							MOGA_MenuChanged = true;
-							opt = true;
+							dPadControlled = true;
 						}
 					}
 					// The highlight is refreshed every cycle once the delay has ended, whether or
@@ -705,11 +705,9 @@ public class GameOverBehv : MonoBehaviour {
         {
             Debug.Log("Game Services is logged in " + PlayGameServices.isSignedIn());
 
-            // The score is a double or int in GameBehv, and submission takes a long. Any
-            // fractional part is dropped. A success triggers the rank load in
-            // submitScoreSucceededEvent.
+            // A success triggers the rank load in submitScoreSucceededEvent.
             PlayGameServices.submitScore("CgkIrYDw_oALEAIQCg",
-                                         (long)GameBehv.score);
+                                         GameBehv.score);
 
             List<GPGAchievementMetadata> info = PlayGameServices.getAllAchievementMetadata();
             AchievementListCompare(info);

@@ -606,7 +606,7 @@ public class MainMenuBehv : MonoBehaviour
 	/// </summary>
 	IEnumerator toggleSoundButton()
 	{
-		((SoundButton)soundScript).GetComponent<SoundButton>().buttonClicked();
+		soundScript.buttonClicked();
 		
 		yield return new WaitForSeconds(0.1f);
 		
