@@ -15,7 +15,7 @@ public class Phase10Behv : MonoBehaviour
     //vars for sound
     public GameObject SFXObject;
     private AudioSource SFX;
-    private bool soundPlayed = true;
+    private bool playSound = true;
     float floatSpeed = 15.0f;
 
     // Use this for initialization
@@ -37,9 +37,9 @@ public class Phase10Behv : MonoBehaviour
 
             // Starts true so the sound and the phase step happen once, on the first frame past the
             // threshold.
-            if (soundPlayed)
+            if (playSound)
             {
-                soundPlayed = false;
+                playSound = false;
                 if (ScoresXML.bAudioEnabled)
                 {
                     SFX.Play();

@@ -14,7 +14,7 @@ public class Phase1Behv : MonoBehaviour
     //vars for sound
     public GameObject SFXObject;
     private AudioSource SFX;
-    private bool soundPlayed = true;
+    private bool playSound = true;
     float floatSpeed = 15.0f;
 
     // Use this for initialization
@@ -35,9 +35,9 @@ public class Phase1Behv : MonoBehaviour
             renderer.enabled = true;
 
             // Guard flag makes the sound play once rather than every frame after 0.5 seconds.
-            if (soundPlayed)
+            if (playSound)
             {
-                soundPlayed = false;
+                playSound = false;
                 if (ScoresXML.bAudioEnabled)
                 {
                     SFX.Play();

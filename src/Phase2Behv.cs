@@ -15,7 +15,7 @@ public class Phase2Behv : MonoBehaviour
     //vars for sound
     public GameObject SFXObject;
     private AudioSource SFX;
-    private bool soundPlayed = true;
+    private bool playSound = true;
     float floatSpeed = 15.0f;
 
     // Use this for initialization
@@ -37,9 +37,9 @@ public class Phase2Behv : MonoBehaviour
 
             // Only the first frame past 21 seconds passes this check, so the sound and phase step
             // never repeat.
-            if (soundPlayed)
+            if (playSound)
             {
-                soundPlayed = false;
+                playSound = false;
                 if (ScoresXML.bAudioEnabled)
                 {
                     SFX.Play();
