@@ -509,7 +509,6 @@ public class GameOverBehv : MonoBehaviour {
                 Debug.Log("FB Feed");
             }
             string feedMessage = "I just got " + GameBehv.score.ToString() + " points in Space Ape! Come play and support vocational education for people on the autistic spectrum.";
-	    FacebookDelegate callback = FBFeedCallback;
 	    FB.Feed (
                     toId: string.Empty,
                     link: "http://apps.facebook.com/" + FB.AppId + "/?challenge_brag=" + (FB.IsLoggedIn ? FB.UserId : "guest"),
@@ -522,7 +521,7 @@ public class GameOverBehv : MonoBehaviour {
                     actionLink: string.Empty,
                     reference: string.Empty,
                     properties: null,
-                    callback: callback
+                    callback: FBFeedCallback
                 );
             dialogOpen--;
         }
@@ -569,7 +568,6 @@ public class GameOverBehv : MonoBehaviour {
             {
                 Debug.Log("FB Feed Login");
                 string feedMessage = "I just got " + GameBehv.score.ToString() + " points in Space Ape! Come play and support vocational education for people on the autistic spectrum.";
-		FacebookDelegate callback = FBFeedCallback;
 		FB.Feed (
                         toId: string.Empty,
                         link: "http://apps.facebook.com/" + FB.AppId + "/?challenge_brag=" + (FB.IsLoggedIn ? FB.UserId : "guest"),
@@ -582,7 +580,7 @@ public class GameOverBehv : MonoBehaviour {
                         actionLink: string.Empty,
                         reference: string.Empty,
                         properties: null,
-                        callback: callback
+                        callback: FBFeedCallback
                     );
 	    }
             dialogOpen--;
