@@ -4,11 +4,11 @@ using UnityEngine;
 using Xunit;
 using static Harness;
 
-// One test a job of ../shared/JOBS.md, through the example's scenes and commands.
+// One test a job the game offers, through the example's scenes and commands.
 public class JobTests
 {
     [Fact]
-    public void J01_SplashSignsInCyclesDotsAndLoadsMenu()
+    public void SplashSignsInCyclesDotsAndLoadsMenu()
     {
         Begin();
         string first = Do("wait 0.4", "show");
@@ -26,7 +26,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J02_StartButtonStartsAGame()
+    public void StartButtonStartsAGame()
     {
         Begin();
         ToMenu();
@@ -36,7 +36,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J03_AppsButtonOpensTheStorePage()
+    public void AppsButtonOpensTheStorePage()
     {
         Begin();
         ToMenu();
@@ -44,7 +44,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J04_ExtrasButtonOpensTheConceptArt()
+    public void ExtrasButtonOpensTheConceptArt()
     {
         Begin();
         ToMenu();
@@ -52,7 +52,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J05_SoundToggleMutesEveryLaterSound()
+    public void SoundToggleMutesEveryLaterSound()
     {
         Begin();
         ToMenu();
@@ -73,7 +73,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J06_MenuControllerMovesTheCursorAndActivates()
+    public void MenuControllerMovesTheCursorAndActivates()
     {
         Begin();
         ToMenu();
@@ -97,7 +97,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J07_MenuAdsOnlyWhenOnline()
+    public void MenuAdsOnlyWhenOnline()
     {
         Begin("network wifi");
         ToMenu();
@@ -114,7 +114,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J08_ConceptArtShowsTitleCreditsThenEveryPicture()
+    public void ConceptArtShowsTitleCreditsThenEveryPicture()
     {
         Begin();
         ToMenu();
@@ -130,7 +130,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J09_TouchDragMovesTheShipOnAndroidAndInTheEditor()
+    public void TouchDragMovesTheShipOnAndroidAndInTheEditor()
     {
         foreach (string platform in new[] { "android", "editor" })
         {
@@ -149,7 +149,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J10_ScoreTicksEveryTenthOfASecond()
+    public void ScoreTicksEveryTenthOfASecond()
     {
         Begin();
         ToGame();
@@ -165,7 +165,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J11_PhaseBannerAdvancesThePhase()
+    public void PhaseBannerAdvancesThePhase()
     {
         Begin();
         ToGame();
@@ -190,7 +190,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J12_HazardsSpawnFlyAndLeave()
+    public void HazardsSpawnFlyAndLeave()
     {
         Begin();
         ToGame();
@@ -210,7 +210,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J13_BananaPickupCountsAndDoublesTheReward()
+    public void BananaPickupCountsAndDoublesTheReward()
     {
         Begin();
         ToGame();
@@ -229,7 +229,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J14_ObstacleHitCostsOneLifeWithBlinkingInvincibility()
+    public void ObstacleHitCostsOneLifeWithBlinkingInvincibility()
     {
         Begin();
         ToGame();
@@ -251,7 +251,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J15_PowerupEveryTwentyFiveBananas()
+    public void PowerupEveryTwentyFiveBananas()
     {
         Begin();
         ToGame();
@@ -276,7 +276,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J16_DeathLoadsGameOverAfterTheInterstitial()
+    public void DeathLoadsGameOverAfterTheInterstitial()
     {
         Begin();
         ToGame();
@@ -304,7 +304,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J17_ControllerMovesAndPausesTheShip()
+    public void ControllerMovesAndPausesTheShip()
     {
         Begin();
         ToGame();
@@ -328,7 +328,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J18_GameOverShowsResultsAndSignsIn()
+    public void GameOverShowsResultsAndSignsIn()
     {
         Begin();
         ToGameover(600000, 60, 3);
@@ -352,7 +352,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J19_MenuButtonResetsTheRun()
+    public void MenuButtonResetsTheRun()
     {
         Begin();
         ToGameover(5000, 7, 2);
@@ -365,7 +365,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J20_LeaderboardAndAchievementsScreens()
+    public void LeaderboardAndAchievementsScreens()
     {
         Begin("network wifi");
         ToGameover(600000, 60, 3);
@@ -378,7 +378,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J21_ShareThePostsTheScoreOnlyOnline()
+    public void SharePostsTheScoreOnlyOnline()
     {
         Begin("network wifi");
         ToGameover(4321, 3, 1);
@@ -392,7 +392,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J22_GooglePlayButtonOpensTheStorePage()
+    public void GooglePlayButtonOpensTheStorePage()
     {
         Begin();
         ToGameover(0, 0, 1);
@@ -400,7 +400,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J23_GameOverControllerHighlightsAndActivates()
+    public void GameOverControllerHighlightsAndActivates()
     {
         Begin();
         ToGameover(100, 1, 1);
@@ -419,7 +419,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J24_HighScoreFileRoundTrip()
+    public void HighScoreFileRoundTrip()
     {
         Begin();
         ScoresXML.bAudioEnabled = true;
@@ -441,7 +441,7 @@ public class JobTests
     }
 
     [Fact]
-    public void J25_DecorationsSpinAndFly()
+    public void DecorationsSpinAndFly()
     {
         Begin();
         ToMenu();
