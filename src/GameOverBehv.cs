@@ -256,14 +256,14 @@ public class GameOverBehv : MonoBehaviour {
 		if ((AndroidActivity != null) && (mController != null))
 		{
 			int buttonState = mController.getKeyCode(KeyEvent.KEYCODE_BUTTON_A);
-			int buttonStateX = mController.getKeyCode(KeyEvent.KEYCODE_BUTTON_SELECT);
+			int buttonStateSelect = mController.getKeyCode(KeyEvent.KEYCODE_BUTTON_SELECT);
 
 			float axisx = mController.getAxisValue(MotionEvent.AXIS_X);
 			float axisy = mController.getAxisValue(MotionEvent.AXIS_Y);
 
 			// Either A or SELECT activates the focused button. buttonDown counts the frames it is
 			// held and goes back to 0 on release, so a held button acts once.
-			if ((buttonState == KeyEvent.ACTION_DOWN) || (buttonStateX == KeyEvent.ACTION_DOWN))
+			if ((buttonState == KeyEvent.ACTION_DOWN) || (buttonStateSelect == KeyEvent.ACTION_DOWN))
 			{
 				buttonDown++;
 				if (buttonDown == 1)
